@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[ CreateAssetMenu( menuName = "Data/IA/Character", fileName = "CharacterData" ) ]
+public class CharacterData : ScriptableObject
+{
+    /// <summary>
+    /// Groups the tuning assets for one AI character. Dodge and bump each reference their own
+    /// BoosterData.
+    /// </summary>
+    public BumpCaracData m_BumpCaracs;
+    public MovementCaracData m_MovementCaracs;
+    public StateDurationData m_StateDurationCaracs;
+    public StateTransitionData m_StateTransitionCaracs;
+    public BoosterData m_DodgeBoosterData;
+    public BoosterData m_BumpBoosterData;
+}
