@@ -137,7 +137,7 @@ public class InventoryTracker {
 
     void OnBumpEnemy(Player _Player) {
         if (_Player != null) {
-            if (_Player.PlayerType == Player.EPlayerType.PLAYER) {
+            if (_Player.PlayerType == PlayerType.PLAYER) {
                 IncreaseUnlockProgression(1, UnlockableData.EUnlockingMethod.TACKLE);
             }
         }
@@ -145,7 +145,7 @@ public class InventoryTracker {
 
     void OnInterceptBall(Player _Player) {
         if (_Player != null) {
-            if (_Player.PlayerType == Player.EPlayerType.PLAYER) {
+            if (_Player.PlayerType == PlayerType.PLAYER) {
                 IncreaseUnlockProgression(1, UnlockableData.EUnlockingMethod.INTERCEPTION);
             }
         }
@@ -154,7 +154,7 @@ public class InventoryTracker {
     void OnBallHolderChange(Player _Holder, Player _LastHolder, float _YardPosition) {
         // Possession is only credited when a player-side holder loses the ball and a pickup time
         // was recorded; a zero time means nothing was recorded.
-        if (_LastHolder != null && _LastHolder.PlayerType == Player.EPlayerType.PLAYER && (m_PossessionTime - Mathf.Epsilon) > 0) {
+        if (_LastHolder != null && _LastHolder.PlayerType == PlayerType.PLAYER && (m_PossessionTime - Mathf.Epsilon) > 0) {
             // Adds the seconds held, for example pickup at 12.0 s and loss at 15.5 s gives 3.5.
             IncreaseUnlockProgression(Time.time - m_PossessionTime, UnlockableData.EUnlockingMethod.BALL_POSSESSION);
             // Adds the yards gained, clamped to the range 0 to 100, so losing ground adds nothing;
@@ -165,7 +165,7 @@ public class InventoryTracker {
         }
         else {
             if (_Holder != null) {
-                if (_Holder.PlayerType == Player.EPlayerType.PLAYER) {
+                if (_Holder.PlayerType == PlayerType.PLAYER) {
                     m_PossessionTime = Time.time;
                     m_PickUpBallAt = _YardPosition;
                 }
@@ -175,7 +175,7 @@ public class InventoryTracker {
 
     void OnTouchDown(Team _Team, Player _Player) {
         if (_Player != null) {
-            if (_Player.PlayerType == Player.EPlayerType.PLAYER) {
+            if (_Player.PlayerType == PlayerType.PLAYER) {
                 IncreaseUnlockProgression(1, UnlockableData.EUnlockingMethod.SCORE_TOUCHDOWN);
                 if (m_GameManager.IsGoldenGoal()) {
                     IncreaseUnlockProgression(1, UnlockableData.EUnlockingMethod.SCORE_OVERTIME_TOUCHDOWN);

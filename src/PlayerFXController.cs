@@ -1,5 +1,4 @@
 using UnityEngine;
-using RAGE.Tools;
 
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MaterialUI;
 
 /// <summary>
 /// A match is split into ModeValue periods. m_CurrentTime counts the periods already finished.

@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class TouchDirectionController : InputController
 {
-    private ITouchDirectionController m_Controller;
+    private IDirectionController m_Controller;
     private Vector2 m_StartPosition;
 
     protected override void Awake()
     {
         base.Awake();
-        // Assumes an ITouchDirectionController on this object; without one Update throws every
+        // Assumes an IDirectionController on this object; without one Update throws every
         // frame.
-        m_Controller = this.GetComponent<ITouchDirectionController>();
+        m_Controller = this.GetComponent<IDirectionController>();
     }
 
     private void Update()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UX.Event;
 using Dradeno.LevelViews;
 
 public class UnlockPopupView : View<UnlockPopupView>

@@ -136,7 +136,7 @@ public class Dash {
             // progress must be changed only through this property.
             this.m_DashProgress = UnityEngine.Mathf.Clamp01(value);
             this.CheckIfDashReady(_CurrentProgress: this.m_DashProgress);
-            this.m_FxController.DashJaugeDisplay(_Value: this.m_DashProgress);
+            this.m_FxController.DashJaugeDisplay(_FillAmount: this.m_DashProgress);
         }
     }
 
@@ -304,7 +304,7 @@ public class DefendTouchDown : BehaviourState {
 
     public DefendTouchDown(Player _Player, DefendTouchDownCarac _Caracs) {
         // The reaction time sets the delayer that gates how the direction is recomputed.
-        this.m_Delayer = new UpdateDelayer(_Delay:  _Caracs.m_ReactionTime);
+        this.m_Delayer = new UpdateDelayer(_UpdateDelay:  _Caracs.m_ReactionTime);
         float ballOffsetMin = _Caracs.m_BallOffSetMin;
         float ballOffsetMax = _Caracs.m_BallOffSetMax;
         float touchDownOffsetMin = _Caracs.m_TouchDownOffsetMin;

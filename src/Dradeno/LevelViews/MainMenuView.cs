@@ -7,6 +7,7 @@ using Dradeno.LevelViews;
 namespace Dradeno.LevelViews {
     public class MainMenuView : View<MainMenuView> {
 
+        public Text     m_RankName;
         public Image    m_RankImg;
         public Slider   m_ProgressBar;
         public Text     m_XpText;
@@ -54,6 +55,7 @@ namespace Dradeno.LevelViews {
             if (rank.ChampionLevel != 0) {
                 name = $"{name} {rank.ChampionLevel}";
             }
+            m_RankName.text = name;
             m_RankImg.sprite = rank.SpriteRank;
 
             m_XpText.text = $"{rank.Xp}/{rank.XpToReach}";
