@@ -111,7 +111,7 @@ public class InventoryManager : SingletonMB<InventoryManager>
     {
         if(m_EquippedItems[(int)_Category].Value != _ID)
         {
-            TrackingManager.Instance.TrackEquipItem(Items[_ID]);
+            TrackingManager.Instance.TrackEquipItem(GetCategoryData(_Category)[_ID]);
             m_EquippedItems[(int)_Category].Value = _ID;
             ResetPreview(_Category);
         }

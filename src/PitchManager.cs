@@ -63,6 +63,7 @@ public class PitchManager : SingletonMB<PitchManager>
   {
     if(_GamePhase == GamePhase.SUCCESS)
     {
+      PitchIndex = NextUnlockedPitch(PitchIndex);
     }
   }
 

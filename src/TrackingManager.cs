@@ -14,6 +14,15 @@ public class TrackingManager : SingletonMB<TrackingManager>
     private void Awake()
     {
         m_GameManager = SingletonMB<GameManager>.Instance;
+        SingletonMB<FSMManager>.Instance.onGamePhaseChanged += OnGamePhaseChanged;
+    }
+
+    private void OnGamePhaseChanged(GamePhase _Gamephase)
+    {
+        if (_Gamephase == GamePhase.SUCCESS || _Gamephase == GamePhase.FAILURE)
+        {
+            TrackMatchResult(_Gamephase == GamePhase.SUCCESS ? "MatchWon" : "MatchLost");
+        }
     }
 
     public void TrackMatchResult(string _EventName)

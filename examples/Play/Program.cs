@@ -146,12 +146,15 @@ namespace Play
 
             Ball l_Ball = UnityEngine.Object.FindObjectOfType<Ball>();
             PlayerManager l_Players = UnityEngine.Object.FindObjectOfType<PlayerManager>();
-            if (l_Ball != null && l_Players != null && l_Players.GetPlayers().Count > 0 && l_Players.GetPlayers()[0].gameObject.activeInHierarchy)
+            FSMManager l_Fsm = UnityEngine.Object.FindObjectOfType<FSMManager>();
+            if (l_Ball != null && l_Players != null && l_Fsm.currentPhase == GamePhase.KICKOFF)
             {
                 Player l_You = l_Players.GetPlayers().First(_P => _P.PlayerType == PlayerType.Human);
                 l_Out.AppendLine($"(pitch) you {Flat(l_You.transform.position)} {l_You.State} speed {l_You.m_MoveSystem.m_PhysicBody.Speed:F0}; ball {Flat(l_Ball.transform.position)} "
                     + (l_Ball.Holder == null ? "loose" : "held by " + l_Ball.Holder.name) + $"; yard {l_Ball.BallYardPosition:F0}");
             }
+            foreach (MonoBehaviour l_Demo in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(_B => _B is IPinchController || _B is IDirectionController || _B is IPositionController || _B is ISwipeController || _B is ITapController || _B is CameraMovement))
+                l_Out.AppendLine($"({l_Demo.name}) position {l_Demo.transform.position} scale {l_Demo.transform.localScale.x:F2}");
             return l_Out.ToString();
         }
 
@@ -167,6 +170,8 @@ namespace Play
             if (l_Button != null) _Items.Add("<" + l_Object.name + (l_Button.interactable ? "" : " (off)") + ">");
             else if (!string.IsNullOrEmpty(l_Text)) _Items.Add(l_Object.name + ": " + l_Text);
             else if (l_Image != null && l_Image.sprite != null) _Items.Add(l_Object.name + "=" + l_Image.sprite.name);
+            Animator l_Animator = l_Object.GetComponent<Animator>();
+            if (l_Animator != null && l_Animator.CurrentState != null && l_Button == null) _Items.Add(l_Object.name + "~" + l_Animator.CurrentState);
             Slider l_Slider = l_Object.GetComponent<Slider>();
             if (l_Slider != null) _Items.Add($"{l_Object.name}={l_Slider.value:F2}");
             foreach (Transform l_Child in _Transform) Describe(l_Child, _Items);

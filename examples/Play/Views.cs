@@ -17,7 +17,9 @@ namespace Play
     {
         public static void Build(Transform _Canvas)
         {
+            ((RectTransform)_Canvas).sizeDelta = new Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height);
             GameObject l_Menu = Panel("MainMenuView", _Canvas);
+            ((RectTransform)l_Menu.transform).sizeDelta = ((RectTransform)_Canvas).sizeDelta;
             MainMenuView l_MainMenu = l_Menu.Add<MainMenuView>();
             l_MainMenu.m_RankName = Label("RankName", l_Menu.transform);
             l_MainMenu.m_RankImg = Img("Rank", l_Menu.transform);
@@ -26,6 +28,9 @@ namespace Play
             Btn("Play", l_Menu.transform, l_MainMenu.OnPlayButton);
             Button l_Shop = Btn("Shop", l_Menu.transform, l_MainMenu.OnShopButton);
             l_MainMenu.m_ShopNovelty = Icon("ShopNovelty", l_Shop.transform, "Icons/New");
+            Image l_Logo = Img("Logo", l_Menu.transform);
+            l_Logo.rectTransform.sizeDelta = new Vector2(2400, 300);
+            l_Logo.gameObject.Add<ZendaTra.Scaler>();
             CommonScripts l_Common = l_Menu.Add<CommonScripts>();
             Btn("BallDemo", l_Menu.transform, l_Common.doLoadBallDemoScene);
             Btn("HapticDemo", l_Menu.transform, l_Common.doLoadHapticDemoScene);

@@ -92,6 +92,7 @@ public class CurrencyView : Dradeno.LevelViews.View<CurrencyView> {
     }
 
     public void OnIAPButton() {
+        this.m_IAPView.Show();
     }
 }
 
