@@ -46,7 +46,7 @@ namespace Play
             l_Managers.gameObject.Add<TrackingManager>();
             l_Managers.gameObject.Add<GATracker>();
             l_Managers.gameObject.Add<AdsManager>();
-            l_Managers.gameObject.AddComponent(typeof(PurchaseButton).Assembly.GetType("Dradeno.IAPManager"));
+            Go("IAPManager").AddComponent(typeof(PurchaseButton).Assembly.GetType("Dradeno.IAPManager"));
             Go("RemoteManager").Add<RemoteManager>();
             Go("RandomizeStringList").Add<RandomizeStringList>();
             ParticleSystem l_ShockWave = Child<ParticleSystem>("ShockWave", l_Managers);

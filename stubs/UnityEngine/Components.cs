@@ -168,20 +168,20 @@ namespace UnityEngine
 
         internal static void Reset() { s_Contacts = new HashSet<(Component, Component)>(); }
 
-        internal static void Step(float _DeltaTime)
+        internal static void Step(float _DeltaTime, List<Component> _Components)
         {
-            foreach (Rigidbody l_Body in Object.FindObjectsOfType<Rigidbody>().Where(_B => !_B.isKinematic))
+            foreach (Rigidbody l_Body in _Components.OfType<Rigidbody>().Where(_B => !_B.isKinematic && !_B.m_Destroyed))
             {
                 if (l_Body.useGravity) l_Body.velocity += gravity * _DeltaTime;
                 l_Body.transform.position += l_Body.velocity * _DeltaTime;
             }
-            foreach (Rigidbody2D l_Body in Object.FindObjectsOfType<Rigidbody2D>().Where(_B => !_B.isKinematic))
+            foreach (Rigidbody2D l_Body in _Components.OfType<Rigidbody2D>().Where(_B => !_B.isKinematic && !_B.m_Destroyed))
             {
                 l_Body.velocity += (Vector2)gravity * l_Body.gravityScale * _DeltaTime;
                 l_Body.transform.position += (Vector3)(l_Body.velocity * _DeltaTime);
             }
 
-            List<Component> l_Colliders = Object.FindObjectsOfType<Component>().Where(_C => (_C as Collider)?.enabled ?? (_C as Collider2D)?.enabled ?? false).ToList();
+            List<Component> l_Colliders = _Components.Where(_C => !_C.m_Destroyed && _C.gameObject.activeInHierarchy).Where(_C => (_C as Collider)?.enabled ?? (_C as Collider2D)?.enabled ?? false).ToList();
             HashSet<(Component, Component)> l_Contacts = new HashSet<(Component, Component)>();
             List<(Component, Component)> l_New = new List<(Component, Component)>();
             for (int i = 0; i < l_Colliders.Count; i++)

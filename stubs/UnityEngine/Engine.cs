@@ -55,7 +55,11 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject l_Object in s_Objects.ToList()) l_Object.m_Destroyed = true;
+            foreach (GameObject l_Object in s_Objects.ToList())
+            {
+                l_Object.m_Destroyed = true;
+                foreach (Component l_Component in l_Object.m_Components) l_Component.m_Destroyed = true;
+            }
             s_Objects.Clear();
             s_PendingDestroy.Clear();
             s_PendingScene = null;
@@ -76,8 +80,9 @@ namespace UnityEngine
         {
             Time.BeginFrame(_DeltaTime);
             Input.BeginFrame();
+            List<MonoBehaviour> l_Frame = (List<MonoBehaviour>)Ordered(Behaviours());
 
-            foreach (MonoBehaviour l_Behaviour in Ordered(Behaviours()))
+            foreach (MonoBehaviour l_Behaviour in l_Frame)
                 if (!l_Behaviour.m_Started && l_Behaviour.m_Awoken && l_Behaviour.isActiveAndEnabled)
                 {
                     l_Behaviour.m_Started = true;
@@ -85,21 +90,25 @@ namespace UnityEngine
                 }
 
             s_FixedAccumulator += Time.deltaTime;
-            while (s_FixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
+            if (s_FixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
             {
-                s_FixedAccumulator -= Time.fixedDeltaTime;
-                Time.s_InFixed = true;
-                CallAll("FixedUpdate");
-                Physics.Step(Time.fixedDeltaTime);
-                Time.s_InFixed = false;
+                List<Component> l_Components = SceneComponents(false).ToList();
+                while (s_FixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
+                {
+                    s_FixedAccumulator -= Time.fixedDeltaTime;
+                    Time.s_InFixed = true;
+                    CallAll(l_Frame, "FixedUpdate");
+                    Physics.Step(Time.fixedDeltaTime, l_Components);
+                    Time.s_InFixed = false;
+                }
             }
 
-            CallAll("Update");
-            RunInvokes();
-            RunCoroutines(false);
+            CallAll(l_Frame, "Update");
+            RunInvokes(l_Frame);
+            RunCoroutines(l_Frame, false);
             foreach (Action l_Updater in s_FrameUpdaters.ToList()) l_Updater();
-            CallAll("LateUpdate");
-            RunCoroutines(true);
+            CallAll(l_Frame, "LateUpdate");
+            RunCoroutines(l_Frame, true);
 
             foreach (Object l_Object in s_PendingDestroy.ToList()) DestroyNow(l_Object);
             s_PendingDestroy.Clear();
@@ -120,8 +129,16 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Behaviours() => SceneComponents(false).OfType<MonoBehaviour>();
 
+        static readonly Dictionary<Type, int> s_ExecutionOrders = new Dictionary<Type, int>();
+        static int ExecutionOrder(Type _Type)
+        {
+            if (!s_ExecutionOrders.TryGetValue(_Type, out int l_Order))
+                s_ExecutionOrders[_Type] = l_Order = _Type.GetCustomAttribute<DefaultExecutionOrder>(false)?.order ?? 0;
+            return l_Order;
+        }
+
         static IEnumerable<MonoBehaviour> Ordered(IEnumerable<MonoBehaviour> _Behaviours) =>
-            _Behaviours.OrderBy(_B => _B.GetType().GetCustomAttribute<DefaultExecutionOrder>(false)?.order ?? 0).ThenBy(_B => _B.m_Order).ToList();
+            _Behaviours.OrderBy(_B => ExecutionOrder(_B.GetType())).ThenBy(_B => _B.m_Order).ToList();
 
         internal static void ComponentAdded(Component _Component)
         {
@@ -203,15 +220,15 @@ namespace UnityEngine
                 if (l_Behaviour.isActiveAndEnabled && l_Behaviour.m_Awoken) Call(l_Behaviour, _Name, _Argument);
         }
 
-        static void CallAll(string _Name)
+        static void CallAll(List<MonoBehaviour> _Frame, string _Name)
         {
-            foreach (MonoBehaviour l_Behaviour in Ordered(Behaviours()))
-                if (l_Behaviour.m_Started && !l_Behaviour.m_Destroyed && l_Behaviour.isActiveAndEnabled) Call(l_Behaviour, _Name);
+            foreach (MonoBehaviour l_Behaviour in _Frame)
+                if (l_Behaviour.m_Started && !l_Behaviour.m_Destroyed && Message(l_Behaviour.GetType(), _Name) != null && l_Behaviour.isActiveAndEnabled) Call(l_Behaviour, _Name);
         }
 
-        static void RunInvokes()
+        static void RunInvokes(List<MonoBehaviour> _Frame)
         {
-            foreach (MonoBehaviour l_Behaviour in s_Objects.ToList().SelectMany(_G => _G.m_Components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour l_Behaviour in _Frame.Where(_B => _B.m_Invokes.Count > 0))
                 foreach (Invocation l_Invoke in l_Behaviour.m_Invokes.ToList())
                     while (l_Invoke.m_Next <= Time.time + 1e-5f && l_Behaviour.m_Invokes.Contains(l_Invoke) && !l_Behaviour.m_Destroyed)
                     {
@@ -224,9 +241,9 @@ namespace UnityEngine
 
         // ---------------- coroutines ----------------
 
-        static void RunCoroutines(bool _EndOfFrame)
+        static void RunCoroutines(List<MonoBehaviour> _Frame, bool _EndOfFrame)
         {
-            foreach (MonoBehaviour l_Behaviour in Behaviours().ToList())
+            foreach (MonoBehaviour l_Behaviour in _Frame.Where(_B => _B.m_Coroutines.Count > 0 && !_B.m_Destroyed && _B.gameObject.activeInHierarchy))
                 foreach (Coroutine l_Coroutine in l_Behaviour.m_Coroutines.ToList())
                 {
                     if (l_Coroutine.m_Done) continue;
