@@ -53,6 +53,8 @@ namespace UnityEngine
             ObjectCreationHandling = ObjectCreationHandling.Replace,
         };
 
+        internal static bool IsSerialized(FieldInfo _Field) => UnityContractResolver.IsSerialized(_Field);
+
         public static string ToJson(object _Object) => JsonConvert.SerializeObject(_Object, s_Settings);
         public static T FromJson<T>(string _Json) => JsonConvert.DeserializeObject<T>(_Json, s_Settings);
 
@@ -80,7 +82,7 @@ namespace UnityEngine
                 for (Type l_Type = _Type; l_Type != null && IsOwn(l_Type); l_Type = l_Type.BaseType)
                     foreach (FieldInfo l_Field in l_Type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (!(l_Field.IsPublic || l_Field.IsDefined(typeof(SerializeField))) || l_Field.IsNotSerialized || !IsSerializable(l_Field.FieldType)) continue;
+                        if (!IsSerialized(l_Field)) continue;
                         JsonProperty l_Property = CreateProperty(l_Field, _Serialization);
                         l_Property.Readable = l_Property.Writable = true;
                         if (l_Properties.All(_P => _P.PropertyName != l_Property.PropertyName)) l_Properties.Add(l_Property);
@@ -89,6 +91,8 @@ namespace UnityEngine
             }
 
             static bool IsOwn(Type _Type) => _Type.Assembly == typeof(Object).Assembly;
+
+            internal static bool IsSerialized(FieldInfo _Field) => (_Field.IsPublic || _Field.IsDefined(typeof(SerializeField))) && !_Field.IsNotSerialized && !_Field.IsInitOnly && IsSerializable(_Field.FieldType);
 
             static bool IsSerializable(Type _Type)
             {

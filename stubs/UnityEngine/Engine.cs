@@ -334,8 +334,21 @@ namespace UnityEngine
         }
 
         static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+        /// <summary>
+        /// The engine's own components are copied whole; a game component starts new, as Unity
+        /// builds it, and takes only the serialized fields of its source.
+        /// </summary>
         static object CloneObject(object _Source)
         {
+            Type l_SourceType = _Source.GetType();
+            if (_Source is MonoBehaviour && !(l_SourceType.Namespace ?? "").StartsWith("UnityEngine"))
+            {
+                object l_New = Activator.CreateInstance(l_SourceType, true);
+                for (Type l_Type = l_SourceType; l_Type != typeof(MonoBehaviour); l_Type = l_Type.BaseType)
+                    foreach (FieldInfo l_Field in l_Type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (JsonUtility.IsSerialized(l_Field)) l_Field.SetValue(l_New, l_Field.GetValue(_Source));
+                return l_New;
+            }
             object l_Copy = s_MemberwiseClone.Invoke(_Source, null);
             if (l_Copy is MonoBehaviour l_Behaviour)
             {

@@ -23,7 +23,7 @@ namespace UnityEngine
         public static bool operator !=(Object _A, Object _B) => !(_A == _B);
         public override bool Equals(object _Other) => _Other is Object l_O ? this == l_O : (_Other == null && IsNull(this));
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name;
+        public override string ToString() => this is Component l_Component ? l_Component.gameObject?.name : name;
 
         public static void Destroy(Object _Object, float _Delay = 0f) { Engine.Destroy(_Object); }
         public static void DontDestroyOnLoad(Object _Object)
