@@ -127,10 +127,11 @@ namespace Play
         static void BuildCamera()
         {
             GameObject l_Holder = Go("CameraHolder");
-            Camera l_Camera = Child<Camera>("MainCamera", l_Holder.transform);
+            GameObject l_Shake = Go("Shake", l_Holder.transform);
+            l_Shake.Add<CameraShake>();
+            l_Shake.Add<ScreenShaker>();
+            Camera l_Camera = Child<Camera>("MainCamera", l_Shake.transform);
             l_Camera.tag = "MainCamera";
-            l_Camera.gameObject.Add<CameraShake>();
-            l_Camera.gameObject.Add<ScreenShaker>();
             GameObject l_RankUp = Go("FxRankUp", l_Camera.transform);
             l_RankUp.Add<ParticleSystem>();
             l_RankUp.Add<ParticuleSystemController>();
