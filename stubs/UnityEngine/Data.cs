@@ -79,7 +79,7 @@ namespace UnityEngine
             protected override IList<JsonProperty> CreateProperties(Type _Type, MemberSerialization _Serialization)
             {
                 List<JsonProperty> l_Properties = new List<JsonProperty>();
-                for (Type l_Type = _Type; l_Type != null && IsOwn(l_Type); l_Type = l_Type.BaseType)
+                for (Type l_Type = _Type; l_Type != null && !(l_Type.Namespace ?? "").StartsWith("System"); l_Type = l_Type.BaseType)
                     foreach (FieldInfo l_Field in l_Type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (!IsSerialized(l_Field)) continue;
@@ -100,7 +100,8 @@ namespace UnityEngine
                 if (_Type.IsGenericType && _Type.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializable(_Type.GetGenericArguments()[0]);
                 if (_Type.IsPrimitive || _Type.IsEnum || _Type == typeof(string) || typeof(Object).IsAssignableFrom(_Type)) return true;
                 if (typeof(Delegate).IsAssignableFrom(_Type) || _Type.IsAbstract) return false;
-                return IsOwn(_Type) && (_Type.IsSerializable || _Type.IsValueType);
+                if ((_Type.Namespace ?? "").StartsWith("System")) return false;
+                return _Type.IsSerializable || (IsOwn(_Type) && _Type.IsValueType);
             }
         }
 
