@@ -52,6 +52,8 @@ namespace Tests
             Touchdown(Players(Team.B)[0]);
             WaitFor(GamePhase.EXTRATIME, 8);
             Assert.Contains("<ExtraTime>", Screen());
+            Engine.RunSeconds(1f);
+            Assert.Equal(0.9f, Find<RVButton>().m_Outline.fillAmount, 1);
 
             Press("ExtraTime");
             Assert.Contains("[ads] rewarded video watched", m_Log.ToString());
