@@ -252,14 +252,13 @@ namespace UnityEngine
                     if (l_Wait is WaitForEndOfFrame) l_Ready = _EndOfFrame;
                     else if (_EndOfFrame) l_Ready = false;
                     else if (l_Wait is WaitForSeconds) l_Ready = Time.time >= l_Coroutine.m_WakeTime - 1e-5f;
-                    else if (l_Wait is CustomYieldInstruction l_Custom) l_Ready = !l_Custom.keepWaiting;
                     else if (l_Wait is Coroutine l_Other) l_Ready = l_Other.m_Done;
                     else l_Ready = true;
-                    if (l_Ready) Advance(l_Coroutine, true);
+                    if (l_Ready) Advance(l_Coroutine);
                 }
         }
 
-        internal static void Advance(Coroutine _Coroutine, bool _FromLoop)
+        internal static void Advance(Coroutine _Coroutine)
         {
             while (_Coroutine.m_Stack.Count > 0 && !_Coroutine.m_Done)
             {
@@ -272,7 +271,6 @@ namespace UnityEngine
                 object l_Current = l_Top.Current;
                 if (l_Current is IEnumerator l_Nested) { _Coroutine.m_Stack.Push(l_Nested); continue; }
                 if (l_Current is WaitForSeconds l_Seconds) _Coroutine.m_WakeTime = Time.time + l_Seconds.m_Seconds;
-                if (l_Current is CustomYieldInstruction l_Custom && !l_Custom.keepWaiting) continue;
                 _Coroutine.m_Waiting = l_Current;
                 return;
             }
@@ -324,7 +322,6 @@ namespace UnityEngine
                 Component l_Copy = (Component)CloneObject(l_Component);
                 l_Copy.Attach(l_Clone);
                 l_Copy.m_Awoken = l_Copy.m_Started = false;
-                if (l_Copy is MonoBehaviour l_Behaviour) { l_Behaviour.m_Coroutines.Clear(); l_Behaviour.m_Invokes.Clear(); }
                 l_Clone.m_Components.Add(l_Copy);
                 _Map[l_Component] = l_Copy;
             }
@@ -335,13 +332,13 @@ namespace UnityEngine
 
         static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
         /// <summary>
-        /// The engine's own components are copied whole; a game component starts new, as Unity
-        /// builds it, and takes only the serialized fields of its source.
+        /// The engine's own components are copied whole; a script starts new, as Unity builds it,
+        /// and takes only the serialized fields of its source.
         /// </summary>
         static object CloneObject(object _Source)
         {
             Type l_SourceType = _Source.GetType();
-            if (_Source is MonoBehaviour && !(l_SourceType.Namespace ?? "").StartsWith("UnityEngine"))
+            if (_Source is MonoBehaviour)
             {
                 object l_New = Activator.CreateInstance(l_SourceType, true);
                 for (Type l_Type = l_SourceType; l_Type != typeof(MonoBehaviour); l_Type = l_Type.BaseType)
@@ -349,13 +346,7 @@ namespace UnityEngine
                         if (JsonUtility.IsSerialized(l_Field)) l_Field.SetValue(l_New, l_Field.GetValue(_Source));
                 return l_New;
             }
-            object l_Copy = s_MemberwiseClone.Invoke(_Source, null);
-            if (l_Copy is MonoBehaviour l_Behaviour)
-            {
-                typeof(MonoBehaviour).GetField("m_Coroutines", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(l_Behaviour, new List<Coroutine>());
-                typeof(MonoBehaviour).GetField("m_Invokes", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(l_Behaviour, new List<Invocation>());
-            }
-            return l_Copy;
+            return s_MemberwiseClone.Invoke(_Source, null);
         }
 
         static void Remap(Object _Clone, Dictionary<Object, Object> _Map)

@@ -269,7 +269,7 @@ namespace UnityEngine
             Coroutine l_Coroutine = new Coroutine { m_Owner = this };
             l_Coroutine.m_Stack.Push(_Routine);
             m_Coroutines.Add(l_Coroutine);
-            Engine.Advance(l_Coroutine, false);
+            Engine.Advance(l_Coroutine);
             return l_Coroutine;
         }
         public void StopCoroutine(Coroutine _Coroutine) { if (_Coroutine != null) { _Coroutine.m_Done = true; m_Coroutines.Remove(_Coroutine); } }
