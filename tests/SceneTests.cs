@@ -87,7 +87,7 @@ namespace Tests
             Assert.DoesNotContain("[MainMenuView]", Screen());
             Assert.Contains("[ProgressionView]", Screen());
             Do("key RightArrow");
-            Assert.Contains("[SuccessView]", Screen());
+            Assert.True(Find<SuccessView>().gameObject.activeSelf);
 
             ScreenShaker l_Shaker = Find<ScreenShaker>();
             Do("key S");

@@ -141,7 +141,7 @@ namespace Play
                     if (!l_View.gameObject.activeInHierarchy) continue;
                     List<string> l_Items = new List<string>();
                     Describe(l_View, l_Items);
-                    l_Out.AppendLine("[" + l_View.name + "] " + string.Join("  ", l_Items));
+                    if (l_Items.Count > 0) l_Out.AppendLine("[" + l_View.name + "] " + string.Join("  ", l_Items));
                 }
 
             Ball l_Ball = UnityEngine.Object.FindObjectOfType<Ball>();
