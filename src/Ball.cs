@@ -166,6 +166,8 @@ public class Ball : SingletonMB<Ball>
     {
         // Returning if ball has no holder
         if( this.Holder == null || this.m_IsTouchDown ){ return;}
+        // Only a match in play scores; under the popups and breaks the players may still run.
+        if( this.m_FsmManager.currentPhase != GamePhase.KICKOFF ){ return;}
 
         // Team A scores past +m_TouchDownPositionZ, Team B past the negative line.
         if( this.transform.position.z > m_TouchDownPositionZ && this.Holder.Team == Team.A )

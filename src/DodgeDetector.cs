@@ -28,7 +28,8 @@ public class DodgeDetector : MonoBehaviour
 
     private void Update()
     {
-        if (!SingletonMB<Ball>.Instance.IsBallHolder(m_Player))
+        // Dodges count only while the match is in play, not while a touchdown is celebrated.
+        if (!SingletonMB<Ball>.Instance.IsBallHolder(m_Player) || SingletonMB<FSMManager>.Instance.currentPhase != GamePhase.KICKOFF)
         {
             m_Facing.Clear();
             return;

@@ -81,7 +81,7 @@ public class MoveSystem : MonoBehaviour
         {
             m_PhysicBody.DesiredDirection = l_Direction.normalized;
         }
-        m_PhysicBody.DesiredSpeed = m_PhysicBody.MaxSpeed * Mathf.Clamp01(l_Direction.magnitude);
+        m_PhysicBody.DesiredSpeed = l_Direction != Vector3.zero ? m_PhysicBody.MaxSpeed : 0f;
     }
 
     private void OnInputUp(Vector2 _ScreenPosition)

@@ -54,6 +54,8 @@ namespace Tests
             Assert.Contains("<ExtraTime>", Screen());
             Engine.RunSeconds(1f);
             Assert.Equal(0.9f, Find<RVButton>().m_Outline.fillAmount, 1);
+            Touchdown(Players(Team.B)[0]);
+            Assert.Equal(1, Game.ScoreTeamB);
 
             Press("ExtraTime");
             Assert.Contains("[ads] rewarded video watched", m_Log.ToString());
@@ -105,6 +107,8 @@ namespace Tests
             Touchdown(Human);
             WaitFor(GamePhase.GAME_MODE_BREAK, 8);
             Assert.Contains(_Break, Screen());
+            Touchdown(Players(Team.B)[0]);
+            Assert.Equal(0, Game.ScoreTeamB);
 
             Press("GameModeBreakView/Continue");
             Assert.Equal(GamePhase.KICKOFF, Phase);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Play;
 using UnityEngine;
 using Xunit;
 
@@ -48,11 +49,18 @@ namespace Tests
             Assert.True(l_You.transform.position.x > l_Start.x + 10f);
             Assert.True(((Transform)Field(l_You.GetComponent<PlayerFxController>(), "m_DirectionArrow")).gameObject.activeSelf);
             Assert.Equal(1f, ((UnityEngine.UI.Image)Field(l_You.GetComponent<PlayerFxController>(), "m_DashJauge")).fillAmount);
+            Assert.Equal(Body(l_You).MaxSpeed, Body(l_You).DesiredSpeed);
+            Input.SetMouse(Center + new Vector2(0, 300), true);
+            Engine.Step();
+            Assert.Equal(Body(l_You).MaxSpeed, Body(l_You).DesiredSpeed);
 
             float l_Before = Body(l_You).Speed;
-            Input.SetMouse(Center + new Vector2(300, 0), false);
+            Input.SetMouse(Center + new Vector2(0, 300), false);
             Engine.Step();
-            Assert.InRange(Body(l_You).Speed, l_Before * 2.5f, l_Before * 3.1f);
+            float l_Dash = Body(l_You).Speed;
+            Assert.InRange(l_Dash, l_Before * 2.5f, l_Before * 3.1f);
+            Hand.Tap(Center.x, Center.y);
+            Assert.True(Body(l_You).Speed <= l_Dash);
             Engine.RunSeconds(1f);
             Assert.True(Body(l_You).Speed < l_Before);
         }
@@ -163,14 +171,22 @@ namespace Tests
             TheBall.Holder = l_You;
             l_You.transform.position = c_Field;
             l_You.transform.rotation = Quaternion.LookRotation(Vector3.forward);
-            l_Opponent.transform.position = c_Field + new Vector3(20, 0, 15);
-            Engine.Step();
-            l_You.transform.position = c_Field + Vector3.forward * 40;
-            Engine.Step();
+            void Pass()
+            {
+                l_You.transform.position = c_Field;
+                l_Opponent.transform.position = c_Field + new Vector3(20, 0, 15);
+                Engine.Step();
+                l_You.transform.position = c_Field + Vector3.forward * 40;
+                Engine.Step();
+            }
+            Pass();
 
             Assert.Equal(1, l_You.m_StatsRecorder.m_Stats.m_Dodge);
             Assert.Contains("[haptic] Heavy", m_Log.ToString());
             Assert.Equal(0.3f, Time.timeScale);
+            Touchdown(l_You);
+            Pass();
+            Assert.Equal(1, l_You.m_StatsRecorder.m_Stats.m_Dodge);
         }
 
         [Fact]

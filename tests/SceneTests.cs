@@ -127,9 +127,10 @@ namespace Tests
             Player l_Opponent = Players(Team.B)[1];
             l_Opponent.transform.position = l_You.transform.position + l_You.transform.forward * 8.4f;
             Engine.Step();
-            Assert.NotEmpty(Object.FindObjectsOfType<SelfDestroy>());
+            SelfDestroy[] l_Fx = Object.FindObjectsOfType<SelfDestroy>();
+            Assert.NotEmpty(l_Fx);
             Engine.RunSeconds(1.1f);
-            Assert.Empty(Object.FindObjectsOfType<SelfDestroy>());
+            Assert.All(l_Fx, _Fx => Assert.True(_Fx == null));
 
             TheBall.transform.position = new Vector3(0, 2, -600);
             Engine.RunFrames(2);

@@ -165,8 +165,8 @@ public class Dash {
         bool isReady = _CurrentProgress >= 1f && !this.IsDashing;
         
         // Once ready, this returns early, so the ready animation and haptic fire once per charge.
-        // Setting progress back to 0 does not clear the flag, which is why ResetDash and
-        // InitializeDash clear it directly.
+        // Setting progress back to 0 does not clear the flag, which is why ActiveDash, ResetDash
+        // and InitializeDash clear it directly.
         if(this.IsDashReady == true) {
                 return;
         }
@@ -204,6 +204,7 @@ public class Dash {
     private void ActiveDash() {
         this.m_PhysicBody.RotationActive = false;
         this.IsDashing = true;
+        this.IsDashReady = false;
         // The dash triples the current speed. The end of the dash sets speed to half of MaxSpeed
         // and does not divide back, so the speed after a dash does not depend on the speed before
         // it.
