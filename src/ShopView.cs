@@ -24,7 +24,6 @@ public class ShopView : View<ShopView>
     public List<ShopItem> m_Items;
     public GameObject m_BuyButton;
     public Text m_BuyText;
-    public GameObject m_EquipButton;
     public Text m_InfoText;
 
     private EShopCategory m_Category;
@@ -122,15 +121,6 @@ public class ShopView : View<ShopView>
         RefreshItems();
     }
 
-    public void OnEquipButton()
-    {
-        if (SelectedItem.Unlocked)
-        {
-            m_Inventory.Equip(m_Category, m_Selected);
-            RefreshItems();
-        }
-    }
-
     /// <summary>
     /// The previews go back to what is equipped, and the menu comes back.
     /// </summary>
@@ -177,6 +167,5 @@ public class ShopView : View<ShopView>
         bool l_CanBuy = !l_Selected.Unlocked && (l_Selected.m_UnlockingMethod == UnlockableData.EUnlockingMethod.CURRENCY || l_Selected.m_UnlockingMethod == UnlockableData.EUnlockingMethod.WATCH_AD);
         m_BuyButton.SetActive(l_CanBuy);
         m_BuyText.text = l_Selected.m_UnlockingMethod == UnlockableData.EUnlockingMethod.CURRENCY ? Mathf.RoundToInt(l_Selected.m_UnlockingGoal).ToString() : "WATCH AD";
-        m_EquipButton.SetActive(l_Selected.Unlocked && m_Selected != l_Equipped);
     }
 }

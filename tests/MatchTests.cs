@@ -83,6 +83,7 @@ namespace Tests
             Assert.Contains("Touchdowns: 1", l_Screen);
             Assert.Contains("CurrencyEarned: +10", l_Screen);
             Assert.Contains("RankName: AMATEUR", l_Screen);
+            Assert.Contains("Rank=Ranks/AMATEUR", l_Screen);
             Assert.Contains("Currency: 10", l_Screen);
             Assert.Equal(1, Find<UserInfo>().NbMatchPlayed);
             Assert.Equal(1, Find<PitchManager>().PitchIndex);

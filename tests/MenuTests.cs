@@ -82,6 +82,13 @@ namespace Tests
             Assert.Contains("NO-ADS PURCHASED!", Screen());
             l_Store.OnPurchaseComplete("com.studio.ballmayhem.unknown");
             Assert.Equal(1050, Find<UserInfo>().Currency);
+            m_Log.Clear();
+            Find<AdsManager>().ShowFS();
+            Engine.RunFrames(2);
+            Assert.DoesNotContain("interstitial", m_Log.ToString());
+            Assert.Equal(GamePhase.MAIN_MENU, Phase);
+            Press("Settings");
+            Assert.DoesNotContain("<NoAds>", Screen());
         }
 
         [Fact]

@@ -70,6 +70,12 @@ namespace Tests
             Assert.Equal(120, Game.GameDuration);
             Assert.Equal(0.75f, Game.FakeSecondMultiplier);
             Assert.Contains("Time: 1:59", Screen());
+
+            Engine.Reset();
+            LoadCohort("With_AB15_NoIAP");
+            Assert.DoesNotContain("[CurrencyView]", Screen());
+            Press("Play");
+            Assert.DoesNotContain("[CurrencyView]", Screen());
         }
     }
 }

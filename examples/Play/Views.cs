@@ -113,9 +113,9 @@ namespace Play
             Button l_Music = Btn("Music", l_Buttons, l_Settings.OnMusicButton);
             Button l_Restore = Btn("Restore", l_Buttons, l_Settings.OnRestoreButton);
             Button l_Gdpr = Btn("GDPR", l_Buttons, l_Settings.OnGdprButton);
-            Button l_NoAds = Btn("NoAds", l_Buttons, l_Settings.OnNoAdsButton);
+            Button l_NoAds = Btn("NoAds", l_Root.transform, l_Settings.OnNoAdsButton);
             l_NoAds.gameObject.Add<PurchaseButton>().m_BundleId = "com.studio.ballmayhem.noads";
-            l_Settings.m_Buttons = new List<GameObject> { l_Vibration.gameObject, l_Music.gameObject, l_Restore.gameObject, l_Gdpr.gameObject, l_NoAds.gameObject };
+            l_Settings.m_Buttons = new List<GameObject> { l_Vibration.gameObject, l_Music.gameObject, l_Restore.gameObject, l_Gdpr.gameObject };
             l_Settings.m_NoAdsButton = l_NoAds.gameObject;
             l_Settings.m_VibrationImage = l_Vibration.GetComponent<Image>();
             l_Settings.m_VibrationSprite = Art("Icons/VibrationOn");
@@ -172,10 +172,12 @@ namespace Play
             Transform l_T = l_Root.transform;
             GameObject l_Popup = Panel("RankPopup", l_T);
             GameObject l_Earned = Panel("CurrencyPopup", l_T);
+            Animator l_RankAnimator = l_Root.Add<Animator>();
+            l_RankAnimator.AddEvent("Progress", "OnRankVisualTransition");
             l_Root.Add<RankingView>()
                 .Set("m_CristauxPop_Up", l_Earned).Set("m_CxEarned", Tmp("CurrencyEarned", l_Earned.transform)).Set("m_CristauxEarnedAnimator", Anim("CurrencyAnimator", l_Earned.transform))
                 .Set("m_XPEarned", Tmp("XpEarned", l_T)).Set("m_ProgressBarCurrent", Child<Slider>("XpCurrent", l_T)).Set("m_ProgressBarFinal", Child<Slider>("XpFinal", l_T))
-                .Set("m_PopUpRanking", l_Popup).Set("m_RankAnimator", Anim("RankAnimator", l_Popup.transform)).Set("m_RankName", Label("RankName", l_Popup.transform))
+                .Set("m_PopUpRanking", l_Popup).Set("m_RankAnimator", l_RankAnimator).Set("m_RankName", Label("RankName", l_Popup.transform))
                 .Set("m_Rank", Img("Rank", l_Popup.transform)).Set("m_RankBanner", Img("RankBanner", l_Popup.transform));
         }
 
@@ -213,7 +215,6 @@ namespace Play
             Button l_Buy = Btn("Buy", l_T, l_Shop.OnBuyButton);
             l_Shop.m_BuyText = Label("Price", l_Buy.transform);
             l_Shop.m_BuyButton = l_Buy.gameObject;
-            l_Shop.m_EquipButton = Btn("Equip", l_T, l_Shop.OnEquipButton).gameObject;
             l_Shop.m_InfoText = Label("Info", l_T);
             Btn("Back", l_T, l_Shop.OnBackButton);
         }

@@ -1,5 +1,6 @@
 // Stand-in for the publisher's SDK facade. The store initialises, has no prices and answers every
-// purchase unpaid; premium stays off until EnablePremium. Ads show nothing and call back.
+// purchase unpaid; premium stays off until EnablePremium. Ads show nothing (no interstitial at all
+// once premium) and call back.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,9 +45,10 @@ public static class DradenoSauce
     public static bool IsPremium() => s_Premium;
     public static void EnablePremium() { s_Premium = true; }
 
+    /// <summary> A premium user sees no interstitial; the game goes on all the same. </summary>
     public static void ShowInterstitial(Action _OnDone)
     {
-        UnityEngine.Engine.Log("[ads] interstitial shown");
+        if (!s_Premium) UnityEngine.Engine.Log("[ads] interstitial shown");
         _OnDone?.Invoke();
     }
 

@@ -57,7 +57,14 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         /// <summary> The state last played or the trigger last set. </summary>
         public string CurrentState { get; private set; }
-        public void Play(string stateName) { CurrentState = stateName; }
+        readonly Dictionary<string, string> m_Events = new Dictionary<string, string>();
+        /// <summary> A clip's event: playing the state calls the method on this object's scripts. </summary>
+        public void AddEvent(string _State, string _Method) { m_Events[_State] = _Method; }
+        public void Play(string stateName)
+        {
+            CurrentState = stateName;
+            if (m_Events.TryGetValue(stateName, out string l_Method)) Engine.SendMessage(gameObject, l_Method, null);
+        }
         public void SetTrigger(string _Trigger) { CurrentState = _Trigger; }
     }
 
