@@ -11,7 +11,6 @@ namespace Tests
         {
             Load();
             Press("BallDemo");
-            Engine.RunFrames(2);
             Assert.Equal("BallDemo", Engine.ActiveScene);
             Do("wait 1.5");
 
@@ -43,6 +42,8 @@ namespace Tests
             Assert.Equal(2f, GameObject_("Pinch").transform.localScale.x, 2);
             Do("pinch -50 0.5");
             Assert.Equal(1.5f, GameObject_("Pinch").transform.localScale.x, 2);
+            Do("pinch -500 0.5");
+            Assert.InRange(GameObject_("Pinch").transform.localScale.x, 0.7f, 0.8f);
 
             Do("tap 100 100");
             Assert.Equal(0f, GameObject_("Tap").transform.position.y, 3);

@@ -90,7 +90,6 @@ namespace Tests
             Assert.False(Players(Team.A)[0].gameObject.activeSelf);
 
             Press("SuccessView/Continue");
-            Engine.RunFrames(2);
             Assert.Equal(GamePhase.MAIN_MENU, Phase);
             Assert.Contains("interstitial", m_Log.ToString());
             Assert.Contains("RankName: AMATEUR", Screen());
@@ -98,6 +97,7 @@ namespace Tests
 
         [Theory]
         [InlineData(EGameMode.TIME_BREAK, 2, "HalfTime: HALF TIME", "GameMode: 2ND HALF")]
+        [InlineData(EGameMode.TIME_BREAK, 4, "Quarter1: END OF QUARTER 1", "GameMode: 2ND QUARTER")]
         [InlineData(EGameMode.BEST_OF_SERIES, 3, "Victory: VICTORY", "GameMode: 2ND MATCH")]
         [InlineData(EGameMode.TOUCHDOWN_STREAK, 2, "StepCount1: STEP 1", "GameMode: 2ND MATCH")]
         public void EachModeBreaksWithItsSubviewAndPlaysToItsEnd(EGameMode _Mode, int _Value, string _Break, string _Next)
@@ -115,7 +115,7 @@ namespace Tests
             Assert.Equal(GamePhase.KICKOFF, Phase);
             Assert.Contains(_Next, Screen());
             Touchdown(Human);
-            WaitFor(GamePhase.SUCCESS, 10);
+            WaitFor(_Value == 4 ? GamePhase.GAME_MODE_BREAK : GamePhase.SUCCESS, 10);
         }
     }
 }

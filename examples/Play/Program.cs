@@ -91,6 +91,8 @@ namespace Play
                 .FirstOrDefault(_B => string.Equals(_B.name, _Name, StringComparison.OrdinalIgnoreCase) || Path(_B.transform).EndsWith("/" + _Name, StringComparison.OrdinalIgnoreCase));
             if (l_Button == null || !l_Button.Press()) return false;
             Engine.Step();
+            // A button gone with its scene loaded another: its first frames run, as at the start.
+            if (l_Button == null) Engine.RunFrames(2);
             return true;
         }
 
@@ -117,7 +119,8 @@ namespace Play
         public static void Pinch(float _Distance, float _Seconds)
         {
             int l_Frames = Mathf.Max(1, (int)(_Seconds / 0.02f));
-            float l_Step = _Distance / 2f / l_Frames;
+            // The fingers start 80 px apart; brought together, they stop 2 px apart instead of crossing.
+            float l_Step = Mathf.Max(_Distance, -78f) / 2f / l_Frames;
             for (int i = 1; i <= l_Frames; i++)
             {
                 Vector2 l_Offset = new Vector2(40 + l_Step * i, 0);

@@ -235,7 +235,7 @@ namespace Play
             GameObject l_TimeRoot = Panel("TimeBreak", l_Root.transform);
             TimeBreakSubView l_Time = l_TimeRoot.Add<TimeBreakSubView>();
             l_Time.m_HalfTime = Label("HalfTime", l_TimeRoot.transform, "HALF TIME").gameObject;
-            l_Time.m_Quarter = Enumerable.Range(1, 4).Select(_I => Label("Quarter" + _I, l_TimeRoot.transform, "END OF QUARTER " + _I).gameObject).ToArray();
+            l_Time.m_Quarter = Enumerable.Range(0, 4).Select(_I => Label("Quarter" + _I, l_TimeRoot.transform, "END OF QUARTER " + _I).gameObject).ToArray();
             l_Result.m_TimeBreakSubView = l_Time;
 
             GameObject l_SeriesRoot = Panel("BestOfSeries", l_Root.transform);

@@ -42,7 +42,6 @@ namespace UnityEngine
         Material[] m_Materials = { new Material { name = "Default" } };
         public bool enabled { get; set; } = true;
         public Material material { get => m_Materials[0]; set => m_Materials[0] = value; }
-        public Material sharedMaterial { get => m_Materials[0]; set => m_Materials[0] = value; }
         public Material[] materials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])value.Clone(); }
     }
     public class MeshRenderer : Renderer { }
@@ -78,7 +77,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; }
 
         public EmissionModule emission => new EmissionModule(this);
         public MainModule main => new MainModule(this);
@@ -102,7 +100,6 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
     public enum ForceMode2D { Force, Impulse }
 
     public class Rigidbody : Component
@@ -112,7 +109,6 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public float mass { get; set; } = 1f;
-        public void AddForce(Vector3 _Force, ForceMode _Mode = ForceMode.Force) { velocity += _Mode == ForceMode.Impulse ? _Force / mass : _Force * Time.fixedDeltaTime / mass; }
     }
 
     public class Rigidbody2D : Component
@@ -154,17 +150,13 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 
     public static class Physics

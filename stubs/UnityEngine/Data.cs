@@ -166,13 +166,10 @@ namespace UnityEngine
         }
 
         public static void SetInt(string _Key, int _Value) { Set(_Key, _Value); }
-        public static void SetFloat(string _Key, float _Value) { Set(_Key, _Value); }
         public static void SetString(string _Key, string _Value) { Set(_Key, _Value); }
         public static int GetInt(string _Key, int _Default = 0) => Values.TryGetValue(_Key, out JToken l_V) ? (int)l_V : _Default;
-        public static float GetFloat(string _Key, float _Default = 0f) => Values.TryGetValue(_Key, out JToken l_V) ? (float)l_V : _Default;
         public static string GetString(string _Key, string _Default = "") => Values.TryGetValue(_Key, out JToken l_V) ? (string)l_V : _Default;
         public static bool HasKey(string _Key) => Values.ContainsKey(_Key);
-        public static void DeleteKey(string _Key) { Values.Remove(_Key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
 
         internal static void Reset() { s_Values = null; s_LoadedFrom = null; }

@@ -28,7 +28,6 @@ namespace UnityEngine
         public static string ActiveScene { get; private set; }
 
         public static void RegisterScene(string _Name, Action _Builder) { s_Scenes[_Name] = _Builder; }
-        public static bool HasScene(string _Name) => s_Scenes.ContainsKey(_Name);
         internal static void AddFrameUpdater(Action _Updater) { s_FrameUpdaters.Add(_Updater); }
 
         /// <summary> Builds a prefab: objects created inside never wake and are not part of the scene. </summary>
@@ -251,7 +250,6 @@ namespace UnityEngine
                     bool l_Ready;
                     if (l_Wait is WaitForEndOfFrame) l_Ready = _EndOfFrame;
                     else if (_EndOfFrame) l_Ready = false;
-                    else if (l_Wait is WaitForSeconds) l_Ready = Time.time >= l_Coroutine.m_WakeTime - 1e-5f;
                     else if (l_Wait is Coroutine l_Other) l_Ready = l_Other.m_Done;
                     else l_Ready = true;
                     if (l_Ready) Advance(l_Coroutine);
@@ -270,7 +268,6 @@ namespace UnityEngine
                 }
                 object l_Current = l_Top.Current;
                 if (l_Current is IEnumerator l_Nested) { _Coroutine.m_Stack.Push(l_Nested); continue; }
-                if (l_Current is WaitForSeconds l_Seconds) _Coroutine.m_WakeTime = Time.time + l_Seconds.m_Seconds;
                 _Coroutine.m_Waiting = l_Current;
                 return;
             }
@@ -282,12 +279,6 @@ namespace UnityEngine
 
         internal static Object Clone(Object _Original, Transform _Parent)
         {
-            if (_Original is ScriptableObject || _Original is Material || _Original is Sprite)
-            {
-                Object l_Copy = (Object)CloneObject(_Original);
-                l_Copy.name = _Original.name + "(Clone)";
-                return l_Copy;
-            }
             GameObject l_Source = _Original as GameObject ?? ((Component)_Original).gameObject;
             Dictionary<Object, Object> l_Map = new Dictionary<Object, Object>();
             bool l_Was = s_BuildingAsset;

@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 one => new Vector2(1, 1);
-        public static Vector2 up => new Vector2(0, 1);
         public static Vector2 down => new Vector2(0, -1);
         public static Vector2 left => new Vector2(-1, 0);
         public static Vector2 right => new Vector2(1, 0);
@@ -20,14 +19,10 @@ namespace UnityEngine
         public Vector2 normalized { get { float l_Mag = magnitude; return l_Mag > 1e-5f ? this / l_Mag : zero; } }
 
         public static float Distance(Vector2 _A, Vector2 _B) => (_A - _B).magnitude;
-        public static float Dot(Vector2 _A, Vector2 _B) => _A.x * _B.x + _A.y * _B.y;
-        public static Vector2 Lerp(Vector2 _A, Vector2 _B, float _T) { _T = Mathf.Clamp01(_T); return _A + (_B - _A) * _T; }
 
         public static Vector2 operator +(Vector2 _A, Vector2 _B) => new Vector2(_A.x + _B.x, _A.y + _B.y);
         public static Vector2 operator -(Vector2 _A, Vector2 _B) => new Vector2(_A.x - _B.x, _A.y - _B.y);
-        public static Vector2 operator -(Vector2 _A) => new Vector2(-_A.x, -_A.y);
         public static Vector2 operator *(Vector2 _A, float _D) => new Vector2(_A.x * _D, _A.y * _D);
-        public static Vector2 operator *(float _D, Vector2 _A) => new Vector2(_A.x * _D, _A.y * _D);
         public static Vector2 operator /(Vector2 _A, float _D) => new Vector2(_A.x / _D, _A.y / _D);
         public static bool operator ==(Vector2 _A, Vector2 _B) => (_A - _B).sqrMagnitude < 1e-10f;
         public static bool operator !=(Vector2 _A, Vector2 _B) => !(_A == _B);
@@ -42,12 +37,10 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float _X, float _Y, float _Z) { x = _X; y = _Y; z = _Z; }
-        public Vector3(float _X, float _Y) { x = _X; y = _Y; z = 0; }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
-        public static Vector3 down => new Vector3(0, -1, 0);
         public static Vector3 left => new Vector3(-1, 0, 0);
         public static Vector3 right => new Vector3(1, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
@@ -56,7 +49,6 @@ namespace UnityEngine
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(sqrMagnitude);
         public Vector3 normalized { get { float l_Mag = magnitude; return l_Mag > 1e-5f ? this / l_Mag : zero; } }
-        public void Normalize() { this = normalized; }
 
         public static float Dot(Vector3 _A, Vector3 _B) => _A.x * _B.x + _A.y * _B.y + _A.z * _B.z;
         public static Vector3 Cross(Vector3 _A, Vector3 _B) => new Vector3(_A.y * _B.z - _A.z * _B.y, _A.z * _B.x - _A.x * _B.z, _A.x * _B.y - _A.y * _B.x);
@@ -182,13 +174,11 @@ namespace UnityEngine
         public Color(float _R, float _G, float _B, float _A = 1f) { r = _R; g = _G; b = _B; a = _A; }
 
         public static Color white => new Color(1, 1, 1);
-        public static Color black => new Color(0, 0, 0);
         public static Color red => new Color(1, 0, 0);
         public static Color green => new Color(0, 1, 0);
         public static Color blue => new Color(0, 0, 1);
         public static Color yellow => new Color(1, 0.92f, 0.016f);
         public static Color cyan => new Color(0, 1, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
 
         public static bool operator ==(Color _A, Color _B) => _A.r == _B.r && _A.g == _B.g && _A.b == _B.b && _A.a == _B.a;
         public static bool operator !=(Color _A, Color _B) => !(_A == _B);
@@ -213,7 +203,6 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
         public static readonly float Epsilon = float.Epsilon;
 
         public static float Abs(float _F) => Math.Abs(_F);
@@ -226,16 +215,13 @@ namespace UnityEngine
         public static float Sqrt(float _F) => (float)Math.Sqrt(_F);
         public static float Tan(float _F) => (float)Math.Tan(_F);
         public static float Sin(float _F) => (float)Math.Sin(_F);
-        public static float Cos(float _F) => (float)Math.Cos(_F);
         public static float Floor(float _F) => (float)Math.Floor(_F);
         public static int FloorToInt(float _F) => (int)Math.Floor(_F);
         public static int RoundToInt(float _F) => (int)Math.Round(_F);
-        public static float Sign(float _F) => _F >= 0f ? 1f : -1f;
         public static float Clamp(float _V, float _Min, float _Max) => _V < _Min ? _Min : (_V > _Max ? _Max : _V);
         public static int Clamp(int _V, int _Min, int _Max) => _V < _Min ? _Min : (_V > _Max ? _Max : _V);
         public static float Clamp01(float _V) => Clamp(_V, 0f, 1f);
         public static float Lerp(float _A, float _B, float _T) => _A + (_B - _A) * Clamp01(_T);
-        public static float MoveTowards(float _Current, float _Target, float _MaxDelta) => Math.Abs(_Target - _Current) <= _MaxDelta ? _Target : _Current + Math.Sign(_Target - _Current) * _MaxDelta;
         public static bool Approximately(float _A, float _B) => Math.Abs(_B - _A) < Math.Max(1e-6f * Math.Max(Math.Abs(_A), Math.Abs(_B)), 1e-44f);
     }
 

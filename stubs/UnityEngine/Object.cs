@@ -32,7 +32,6 @@ namespace UnityEngine
             if (l_GameObject != null) l_GameObject.transform.root.gameObject.m_DontDestroy = true;
         }
 
-        public static T Instantiate<T>(T _Original) where T : Object => (T)Engine.Clone(_Original, null);
         public static T Instantiate<T>(T _Original, Transform _Parent) where T : Object => (T)Engine.Clone(_Original, _Parent);
         public static T Instantiate<T>(T _Original, Vector3 _Position, Quaternion _Rotation) where T : Object
         {
@@ -58,7 +57,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string _Name, params Type[] _Components)
         {
             name = _Name;
@@ -103,10 +101,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => transform.GetComponent<T>();
         public Component GetComponent(Type _Type) => transform.GetComponent(_Type);
-        public T[] GetComponents<T>() => transform.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool _IncludeInactive = false) => transform.GetComponentInChildren<T>(_IncludeInactive);
         public T[] GetComponentsInChildren<T>(bool _IncludeInactive = false) => transform.GetComponentsInChildren<T>(_IncludeInactive);
-        public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
     }
 
     public class Component : Object
@@ -162,7 +157,6 @@ namespace UnityEngine
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
         public Transform root => m_Parent == null ? this : m_Parent.root;
         public int childCount => m_Children.Count;
-        public Transform GetChild(int _Index) => m_Children[_Index];
         public IEnumerator GetEnumerator() => m_Children.ToList().GetEnumerator();
 
         public void SetParent(Transform _Parent, bool _WorldPositionStays = true)
@@ -213,8 +207,6 @@ namespace UnityEngine
         }
 
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public void Translate(Vector3 _Translation, Space _Space = Space.Self)
         {
@@ -239,22 +231,18 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = value; }
         public Rect rect => new Rect(0, 0, sizeDelta.x * 1f, sizeDelta.y * 1f);
     }
 
     public class Behaviour : Component
     {
-        bool m_Enabled = true;
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public bool isActiveAndEnabled => m_Enabled && gameObject.activeInHierarchy;
+        public bool isActiveAndEnabled => gameObject.activeInHierarchy;
     }
 
     public class Coroutine
     {
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Waiting;
-        internal float m_WakeTime;
         internal MonoBehaviour m_Owner;
         internal bool m_Done;
     }
@@ -275,25 +263,16 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine _Coroutine) { if (_Coroutine != null) { _Coroutine.m_Done = true; m_Coroutines.Remove(_Coroutine); } }
         public void StopAllCoroutines() { foreach (Coroutine l_C in m_Coroutines) l_C.m_Done = true; m_Coroutines.Clear(); }
 
-        public void Invoke(string _Method, float _Time) { m_Invokes.Add(new Engine.Invocation { m_Method = _Method, m_Next = Time.time + _Time, m_Repeat = -1 }); }
         public void InvokeRepeating(string _Method, float _Time, float _Repeat) { m_Invokes.Add(new Engine.Invocation { m_Method = _Method, m_Next = Time.time + _Time, m_Repeat = _Repeat }); }
         public void CancelInvoke(string _Method) { m_Invokes.RemoveAll(_I => _I.m_Method == _Method); }
-        public void CancelInvoke() { m_Invokes.Clear(); }
-        public bool IsInvoking(string _Method) => m_Invokes.Any(_I => _I.m_Method == _Method);
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-        public static ScriptableObject CreateInstance(Type _Type) => (ScriptableObject)Activator.CreateInstance(_Type, true);
-    }
+    public class ScriptableObject : Object { }
 
     public class Sprite : Object { }
 
     public class Material : Object
     {
         public Color color { get; set; } = Color.white;
-        public Material() { }
-        public Material(Material _Source) { name = _Source.name; color = _Source.color; }
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
         static float s_DeltaTime, s_UnscaledDeltaTime;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -55,7 +54,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int _Button) => _Button == 0 && s_Down;
         public static bool GetMouseButtonUp(int _Button) => _Button == 0 && s_Up;
         public static bool GetKeyDown(KeyCode _Key) => s_FrameKeys.Contains(_Key);
-        public static bool GetKey(KeyCode _Key) => s_FrameKeys.Contains(_Key);
 
         public static void SetMouse(Vector2 _Position, bool _Held) { mousePosition = _Position; s_Held = _Held; }
         public static void PressKey(KeyCode _Key) { s_PendingKeys.Add(_Key); }
@@ -82,7 +80,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GameData");
-        public static bool isPlaying => true;
     }
 
     public static class Debug
@@ -111,11 +108,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float m_Seconds;
-        public WaitForSeconds(float _Seconds) { m_Seconds = _Seconds; }
-    }
     public abstract class CustomYieldInstruction : System.Collections.IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -181,8 +173,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_Listeners = new List<UnityAction>();
         public void AddListener(UnityAction _Call) { m_Listeners.Add(_Call); }
-        public void RemoveListener(UnityAction _Call) { m_Listeners.Remove(_Call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
         public void Invoke() { foreach (UnityAction l_Call in m_Listeners.ToList()) l_Call(); }
     }
 }
