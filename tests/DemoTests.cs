@@ -21,14 +21,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TheHapticDemoButtonsGiveALightHaptic()
-        {
-            Load("HapticDemo");
-            Press("Light");
-            Assert.Contains("[haptic] Light", m_Log.ToString());
-        }
-
-        [Fact]
         public void EachInputDemoObjectFollowsItsInput()
         {
             Load(Play.DemoScenes.c_InputDemo);

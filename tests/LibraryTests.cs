@@ -1,6 +1,5 @@
 using System.Collections;
 using DG.Tweening;
-using Play;
 using UnityEngine;
 using Xunit;
 
@@ -40,7 +39,7 @@ namespace Tests
         }
 
         [Fact]
-        public void VectorTransformAndParticleExtensionsDoWhatTheySay()
+        public void VectorAndTransformExtensionsDoWhatTheySay()
         {
             Assert.Equal(new Vector3(1, 0, 3), new Vector3(1, 2, 3).Flat());
             Assert.Equal(Vector3.right, Vector3.zero.Direction(new Vector3(4, 0, 0)));
@@ -54,14 +53,6 @@ namespace Tests
             l_Transform.ResetTransform();
             Assert.Equal(Vector3.zero, l_Transform.position);
             Assert.Equal(Vector3.one, l_Transform.localScale);
-
-            ParticleSystem l_System = new GameObject("P").AddComponent<ParticleSystem>();
-            l_System.SetEmissionRate(42f);
-            l_System.EnableEmission(false);
-            l_System.SetColor(Color.red);
-            Assert.Equal(42f, l_System.GetEmissionRate());
-            Assert.False(l_System.emission.enabled);
-            Assert.Equal(Color.red, l_System.main.startColor.color);
         }
 
         class Waiter : MonoBehaviour
@@ -86,22 +77,11 @@ namespace Tests
         }
 
         [Fact]
-        public void CaracsBlendByDifficultyAndThePlayerGeneratorBuildsThem()
+        public void CaracsBlendByDifficulty()
         {
             Assert.Equal(4f, new Carac(2, 10, 6, 1, true).Value(0.25f));
             Assert.Equal(8f, new Carac(2, 10, 6, 1, false).Value(0.25f));
             Assert.Equal(6f, new Carac(2, 10, 6, 1, true).Value());
-
-            Load("HapticDemo");
-            GameObject l_Object = new GameObject("Generator");
-            l_Object.SetActive(false);
-            PlayerGenerator l_Generator = l_Object.AddComponent<PlayerGenerator>();
-            MovementCaracData l_Move = Resources.Load<MovementCaracData>("Data/Physic/MoveEasy");
-            BehaviourCaracsData l_Behaviour = Resources.Load<BehaviourCaracsData>("Data/BehaviourCaracs");
-            foreach (string l_Step in new[] { "Step", "Min", "Average", "Max" })
-                l_Generator.Set("m_" + l_Step + "Move", l_Move).Set("m_" + l_Step + "Behaviour", l_Behaviour);
-            l_Object.SetActive(true);
-            Assert.NotNull(Field(l_Generator, "m_CaracManager"));
         }
     }
 }

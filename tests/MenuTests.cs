@@ -72,15 +72,16 @@ namespace Tests
         {
             Load();
             Dradeno.Sauce.Internal.IPurchaseDelegate l_Store = (Dradeno.Sauce.Internal.IPurchaseDelegate)Object.FindObjectsOfType<MonoBehaviour>().First(_B => _B is Dradeno.Sauce.Internal.IPurchaseDelegate);
+            string Id(string _Button) => Object.FindObjectsOfType<Dradeno.Sauce.Components.PurchaseButton>(true).First(_B => _B.name == _Button).m_BundleId;
 
-            l_Store.OnPurchaseComplete("com.studio.ballmayhem.diamond2");
+            l_Store.OnPurchaseComplete(Id("Diamond2"));
             Assert.Contains("[RewardView] Title: YOU RECEIVED  Desc: 1050", Screen());
             Assert.Contains("Currency: 1050", Screen());
 
-            l_Store.OnPurchaseComplete("com.studio.ballmayhem.noads");
+            l_Store.OnPurchaseComplete(Id("NoAds"));
             Assert.True(DradenoSauce.IsPremium());
             Assert.Contains("NO-ADS PURCHASED!", Screen());
-            l_Store.OnPurchaseComplete("com.studio.ballmayhem.unknown");
+            l_Store.OnPurchaseComplete(Id("NoAds") + ".unknown");
             Assert.Equal(1050, Find<UserInfo>().Currency);
             m_Log.Clear();
             Find<AdsManager>().ShowFS();
@@ -122,7 +123,9 @@ namespace Tests
             Press("Settings");
             Press("+");
             Press("Close");
-            Assert.Equal(4, m_Log.ToString().Split('\n').Count(_L => _L == "[haptic] Light"));
+            Press("HapticDemo");
+            Press("Medium");
+            Assert.Equal(6, m_Log.ToString().Split('\n').Count(_L => _L == "[haptic] Light"));
         }
     }
 }

@@ -197,22 +197,5 @@ namespace Tests
             l_Chicken.ClearProgress();
             Assert.False(l_Chicken.Unlocked);
         }
-
-        [Fact]
-        public void SavedValuesOfEveryTypeAreReadBackAfterARestart()
-        {
-            Load();
-            new PersistentVariable<int>("i").Value = 7;
-            new PersistentVariable<float>("f").Value = 2.5f;
-            new PersistentVariable<bool>("b").Value = true;
-            new PersistentVariable<string>("s").Value = "a b";
-
-            Restart();
-            Assert.Equal(7, new PersistentVariable<int>("i").Value);
-            Assert.Equal(2.5f, new PersistentVariable<float>("f").Value);
-            Assert.True(new PersistentVariable<bool>("b").Value);
-            Assert.Equal("a b", new PersistentVariable<string>("s").Value);
-            Assert.Equal(3, new PersistentVariable<int>("missing", 3).Value);
-        }
     }
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that can play a celebration animation.
+/// </summary>
+public interface Celebration
+{
+    void PlayAnimation(string _Animation);
+}
