@@ -2,8 +2,8 @@ using UnityEngine;
 
 namespace Dradeno.LevelViews {
     /// <summary>
-    /// A screen of the game. It listens to the phase from Awake and, from its first frame, shows only
-    /// once shown; a view that does not say otherwise hides on every phase change.
+    /// A screen of the game. It listens to the phase from Awake and, from its first frame, stays hidden
+    /// until shown; a view that does not say otherwise hides on every phase change.
     /// </summary>
     public class View<T> : SingletonMB<T> where T : View<T> {
 
