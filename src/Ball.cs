@@ -215,6 +215,8 @@ public class Ball : SingletonMB<Ball>
 
     public void Reset()
     {
+        // Holder is cleared first so the change event reports the yard where the ball was held.
+        this.Holder = null;
         this.m_Rigidbody.angularVelocity = Vector3.zero;
         this.m_Rigidbody.velocity = Vector3.zero;
         this.transform.rotation = Quaternion.identity;
@@ -223,8 +225,6 @@ public class Ball : SingletonMB<Ball>
         this.transform.position = Vector3.up *5;
         this.m_IsTouchDown = false;
         this.OnTrailEnable(true);
-        // Holder is cleared last so the change event sees the ball already at its reset position.
-        this.Holder = null;
     }
 
     public void CheckDropBall(Player _Player)

@@ -55,9 +55,9 @@ public class BallHUD : MonoBehaviour {
 
     private void OnGamePhaseChanged(GamePhase _Gamephase)
     {
-        // Only active in KICKOFF; Team B colour is refreshed each kickoff from the player manager.
+        // Only active in KICKOFF; both team colours are refreshed each kickoff from the player manager.
         this.gameObject.SetActive(_Gamephase == GamePhase.KICKOFF);
-        if (_Gamephase == GamePhase.KICKOFF) { SetColor(Team.B, m_PlayerManager.m_TeamBMaterial.m_TeamDarkColor); }
+        if (_Gamephase == GamePhase.KICKOFF) { SetColor(Team.A, m_PlayerManager.m_TeamAMaterial.m_TeamDarkColor); SetColor(Team.B, m_PlayerManager.m_TeamBMaterial.m_TeamDarkColor); }
     }
 
     private void OnBallHolderChange(Player _Holder, Player _LastHolder, float _YardPosition)

@@ -216,9 +216,7 @@ public class PhysicBody : MonoBehaviour
                 CollisionActive = true;
                 MaxSpeed = m_MoveCaracs.m_MaxSpeed;
                 Acceleration = m_MoveCaracs.m_Acceleration;
-                // Run sets the AngularSpeed backing field only, which the getter recomputes, so
-                // MinAngularSpeed keeps its previous value.
-                AngularSpeed = m_MoveCaracs.m_AngularSpeedMin;
+                MinAngularSpeed = m_MoveCaracs.m_AngularSpeedMin;
                 MaxAngularSpeed = m_MoveCaracs.m_AngularSpeedMax;
                 BumpSpeed = 0;
                 break;

@@ -26,9 +26,9 @@ public class PinchController : InputController
             var lastDist = Vector2.Distance(LastFramePosition(t1), LastFramePosition(t2));
             var currentDist = Vector2.Distance(t1.position, t2.position);
 
-            // Positive means the fingers moved together, negative means apart. 100 px last frame
-            // and 120 px now give -20, times 0.01 = 0.2 pinch in.
-            var offset = lastDist - currentDist;
+            // Positive means the fingers moved apart, negative means together. 100 px last frame
+            // and 120 px now give 20, times 0.01 = 0.2 pinch out.
+            var offset = currentDist - lastDist;
 
             if (offset < 0)
             {
@@ -43,8 +43,6 @@ public class PinchController : InputController
 
     private Vector2 LastFramePosition(Touch _Touch)
     {
-        // Adds deltaPosition rather than subtracting it, so this is not where the touch was last
-        // frame.
-        return _Touch.position + _Touch.deltaPosition;
+        return _Touch.position - _Touch.deltaPosition;
     }
 }

@@ -67,7 +67,7 @@ public class SettingsView : View<SettingsView>
             m_Buttons[i].SetActive(true);
         }
 
-        // On opening, only the vibration icon is synced to the saved state.
+        // On opening, the vibration and music icons are synced to the saved state.
         if (m_UserInfo.IsVibration)
         {
             m_VibrationImage.sprite = m_VibrationSprite;
@@ -75,6 +75,15 @@ public class SettingsView : View<SettingsView>
         else
         {
             m_VibrationImage.sprite = m_NoVibrationSprite;
+        }
+
+        if (PlayerPrefs.GetInt("Music", 1) == 1)
+        {
+            m_MusicImage.sprite = m_MusicSprite;
+        }
+        else
+        {
+            m_MusicImage.sprite = m_NoMusicSprite;
         }
     }
 

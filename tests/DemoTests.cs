@@ -32,7 +32,7 @@ namespace Tests
 
             Do("pinch 100 0.5");
             Assert.Equal(2f, GameObject_("Pinch").transform.localScale.x, 2);
-            Do("pinch -50 0.5");
+            Do("pinch -50 0.02");
             Assert.Equal(1.5f, GameObject_("Pinch").transform.localScale.x, 2);
             Do("pinch -500 0.5");
             Assert.InRange(GameObject_("Pinch").transform.localScale.x, 0.7f, 0.8f);

@@ -20,7 +20,7 @@ namespace Tests
             Assert.Contains("XpBar=0.00", l_Screen);
             Assert.Contains("[CurrencyView] Currency: 0", l_Screen);
             Assert.Contains("[SettingsView] <Settings>", l_Screen);
-            Assert.DoesNotContain("<Vibration>", l_Screen);
+            Assert.DoesNotContain("<Vibration", l_Screen);
             Assert.DoesNotContain("ShopNovelty", l_Screen);
             Assert.False(TheBall.gameObject.activeSelf);
         }
@@ -30,7 +30,7 @@ namespace Tests
         {
             Load();
             Press("Settings");
-            Assert.Contains("<Vibration>  <Music>  <Restore>  <GDPR>  <NoAds>", Screen());
+            Assert.Contains("<Vibration=Icons/VibrationOn>  <Music=Icons/MusicOn>  <Restore>  <GDPR>  <NoAds>", Screen());
 
             Press("Vibration");
             Assert.False(Find<UserInfo>().IsVibration);
@@ -42,9 +42,11 @@ namespace Tests
             Assert.Contains("[sdk] GDPR settings shown", m_Log.ToString());
             Assert.Contains("[store] restore: nothing to restore", m_Log.ToString());
             Press("Settings");
-            Assert.DoesNotContain("<Vibration>", Screen());
+            Assert.DoesNotContain("<Vibration", Screen());
 
             Restart();
+            Press("Settings");
+            Assert.Contains("<Vibration=Icons/VibrationOff>  <Music=Icons/MusicOff>", Screen());
             Press("Play");
             m_Log.Clear();
             TheBall.Holder = Human;

@@ -79,6 +79,13 @@ namespace Tests
             Engine.RunFrames(2);
             Assert.Null(TheBall.Holder);
             Assert.True(TheBall.transform.position.x < 311f);
+            Input.SetMouse(Center, true);
+            Engine.Step();
+            Input.SetMouse(Center + new Vector2(0, 300), true);
+            for (int i = 0; i < 50 && l_You.State != MoveState.Run; i++) Engine.Step();
+            Assert.Equal(MoveState.Run, l_You.State);
+            Assert.Equal(((MovementCaracData)Field(Body(l_You), "m_MoveCaracs")).m_AngularSpeedMin, Body(l_You).MinAngularSpeed);
+            Input.SetMouse(Center + new Vector2(0, 300), false);
 
             TheBall.Holder = l_You;
             l_You.transform.position = new Vector3(0, 0, 560);

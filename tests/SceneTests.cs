@@ -39,6 +39,10 @@ namespace Tests
             Press("Shop");
             Assert.Equal(new Vector3(0.9f, -1.4f, -411.5f), l_Holder.position);
             Press("Back");
+            Find<InventoryManager>().Equip(ShopView.EShopCategory.COLOR, 1);
+            Restart();
+            l_Holder = Find<MainCamera>().transform;
+            l_Camera = Camera.main.transform;
 
             Press("Play");
             Engine.RunFrames(2);
@@ -50,6 +54,7 @@ namespace Tests
             Assert.True((l_Holder.position - Human.transform.position).magnitude < l_Gap / 2);
 
             BallHUD l_HUD = Find<BallHUD>();
+            Assert.Equal(Find<InventoryManager>().GetTeamColor(1).m_TeamDarkColor, Field(l_HUD, "m_TeamAColor"));
             Transform l_Sign = (Transform)Field(l_HUD, "m_GroundSignTransform");
             Assert.True(l_Sign.gameObject.activeSelf);
             Assert.Equal(TheBall.transform.position.Flat(), l_Sign.position);

@@ -64,7 +64,7 @@ namespace Tests
             Press("Back");
             Assert.Contains("ShopNovelty=Icons/New", Screen());
             Press("Shop");
-            Assert.Contains("<BALL>  New=Icons/New", Screen());
+            Assert.Contains("<BALL=Icons/BALL>  New=Icons/New", Screen());
 
             Press("BALL");
             Assert.Contains("<Item3>  Icon=Icons/BallFire  New=Icons/New", Screen());
@@ -78,6 +78,7 @@ namespace Tests
             Load();
             UnlockableData l_Green = Inventory.GetTeamColor(3);
             l_Green.Progress = 2;
+            UnlockableData l_RunYards = Inventory.GetCelebration(3);
             Game.ChangeGameTime(3);
             Press("Play");
             Touchdown(Human);
@@ -86,6 +87,7 @@ namespace Tests
             Assert.True(l_Green.Unlocked);
             Assert.Equal(1f, Inventory.GetBallSkin(2).Progress);
             Assert.Equal(1f, Inventory.GetPlayerSkin(1).Progress);
+            Assert.InRange(l_RunYards.Progress, 40f, 50f);
             Assert.Contains("UnlockPopup~Unlock", Screen());
         }
     }

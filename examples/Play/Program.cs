@@ -170,7 +170,7 @@ namespace Play
             Button l_Button = l_Object.GetComponent<Button>();
             string l_Text = l_Object.GetComponent<Text>()?.text ?? l_Object.GetComponent<TMP_Text>()?.text;
             Image l_Image = l_Object.GetComponent<Image>();
-            if (l_Button != null) _Items.Add("<" + l_Object.name + (l_Button.interactable ? "" : " (off)") + ">");
+            if (l_Button != null) _Items.Add("<" + l_Object.name + (l_Image?.sprite != null ? "=" + l_Image.sprite.name : "") + (l_Button.interactable ? "" : " (off)") + ">");
             else if (!string.IsNullOrEmpty(l_Text)) _Items.Add(l_Object.name + ": " + l_Text);
             else if (l_Image != null && l_Image.sprite != null) _Items.Add(l_Object.name + "=" + l_Image.sprite.name);
             Animator l_Animator = l_Object.GetComponent<Animator>();
