@@ -38,7 +38,7 @@ public class CameraShake : SingletonMB< CameraShake >
 
         // Five 0.05 s steps make 0.25 s in total. The final step always lands on local zero,
         // whatever the start position.
-        var sequence = DOTween.Sequence();
+        var sequence = DOTween.Sequence().SetUpdate( UpdateType.Manual, true );
 
         // shake the camera position 1st time
         sequence.Append( this.transform.DOLocalMove( new Vector3( power, 0f, 0f ), 0.05f ).SetUpdate( UpdateType.Manual, true ) );

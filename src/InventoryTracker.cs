@@ -87,10 +87,11 @@ public class InventoryTracker {
 
     public void CheckForDayChange()
     {
-        // Compares only the day of the month, so launches exactly one month apart on the same day
-        // number do not reset daily progress.
-        if (m_LastLogin.Day != DateTime.Now.Day) {
+        // Compares calendar dates; the new day is then counted and kept as the last login, so later
+        // games on that day do not reset daily progress again.
+        if (m_LastLogin.Date != DateTime.Now.Date) {
             EndOneDayTracking();
+            CheckDays();
         }
     }
 
@@ -208,13 +209,12 @@ public class InventoryTracker {
     }
 
     /// <summary>
-    /// Clears progress and also sets Unlocked back to false for every item in the timeframe,
-    /// including items that were already unlocked.
+    /// Clears progress of the locked items in the timeframe; items already unlocked stay unlocked.
     /// </summary>
     void ResetUnlockProgression(UnlockableData.EUnlockingTimeframe _Timeframe) {
 
         for (int i = 0; i < m_Inventory.Items.Count; ++i) {
-            if (m_Inventory.Items[i].m_UnlockingTimeframe == _Timeframe) {
+            if (!m_Inventory.Items[i].Unlocked && m_Inventory.Items[i].m_UnlockingTimeframe == _Timeframe) {
                 m_Inventory.Items[i].Progress = 0.0f;
                 m_Inventory.Items[i].Unlocked = false;
             }

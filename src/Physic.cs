@@ -106,9 +106,8 @@ public static class Physic
     private static void Accelerate(PhysicBody _Body)
     {
         bool accelerate = _Body.Speed < _Body.DesiredSpeed;
-        // The multipliers are swapped: Deceleration drives speeding up and Acceleration drives
-        // slowing down.
-        float actionMul = accelerate ? _Body.Deceleration : _Body.Acceleration;
+        // Acceleration drives speeding up and Deceleration drives slowing down.
+        float actionMul = accelerate ? _Body.Acceleration : _Body.Deceleration;
         // Below 10 while slowing, speed snaps to zero before the lerp, so bodies stop rather than
         // creep.
         if (!accelerate && _Body.Speed < 10)

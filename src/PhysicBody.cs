@@ -86,8 +86,8 @@ public class PhysicBody : MonoBehaviour
         get
         {
             // Turning rate falls as speed rises. With min 100, max 300, speed range 0 to 20 and
-            // speed 10: 300 - (100 + 100) = 100.
-            float proportionnalSpeed = MaxAngularSpeed - (MinAngularSpeed + (Speed * (MaxAngularSpeed - MinAngularSpeed) / (MaxSpeed - MinSpeed)));
+            // speed 10: 300 - 100 = 200.
+            float proportionnalSpeed = MaxAngularSpeed - (Speed * (MaxAngularSpeed - MinAngularSpeed) / (MaxSpeed - MinSpeed));
             // Clamped so extreme speeds stay within the angular limits; MaxSpeed equal to MinSpeed
             // divides by zero.
             m_AngularSpeed = Mathf.Clamp(proportionnalSpeed, MinAngularSpeed, MaxAngularSpeed);

@@ -31,9 +31,8 @@ public class PitchManager : SingletonMB<PitchManager>
       return s_PersistentPitchIndex.Value;
     }
 
-    // Writing before any read throws, because the persistent variable only exists after the getter
-    // has run.
-    set { s_PersistentPitchIndex.Value = value; }
+    // Reading first creates the persistent variable, so a write before any read still lands.
+    set { _ = PitchIndex; s_PersistentPitchIndex.Value = value; }
   }
 
   [ContextMenu("Reset Pitch")]

@@ -45,10 +45,10 @@ public class PlayerGenerator : MonoBehaviour
       new Carac(m_MinMove.m_MaxSpeedWithBall,  m_MaxMove.m_MaxSpeedWithBall,  m_AverageMove.m_MaxSpeedWithBall,  m_StepMove.m_MaxSpeedWithBall,  true),
       new Carac(m_MinMove.m_AngularSpeedWithBall, m_MaxMove.m_AngularSpeedWithBall, m_AverageMove.m_AngularSpeedWithBall, m_StepMove.m_AngularSpeedWithBall, true),
       new Carac(m_MinMove.m_AccelerationWithBall, m_MaxMove.m_AccelerationWithBall, m_AverageMove.m_AccelerationWithBall, m_StepMove.m_AccelerationWithBall, true),
-      new Carac(m_MinBehaviour.m_DodgeNearestToSelf.m_ReactionTime, m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime, m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime, m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime, false),
-      new Carac(m_MinBehaviour.m_BumpNearestToBall.m_ReactionTime, m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime, m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime, m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime, false),
-      new Carac(m_MinBehaviour.m_DefendTouchDown.m_ReactionTime, m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime, m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime, m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime, false),
-      new Carac(m_MinBehaviour.m_StraightToBall.m_ReactionTime, m_MaxBehaviour.m_StraightToBall.m_ReactionTime, m_MaxBehaviour.m_StraightToBall.m_ReactionTime, m_MaxBehaviour.m_StraightToBall.m_ReactionTime, false)
+      new Carac(m_MinBehaviour.m_DodgeNearestToSelf.m_ReactionTime, m_MaxBehaviour.m_DodgeNearestToSelf.m_ReactionTime, m_AverageBehaviour.m_DodgeNearestToSelf.m_ReactionTime, m_StepBehaviour.m_DodgeNearestToSelf.m_ReactionTime, false),
+      new Carac(m_MinBehaviour.m_BumpNearestToBall.m_ReactionTime, m_MaxBehaviour.m_BumpNearestToBall.m_ReactionTime, m_AverageBehaviour.m_BumpNearestToBall.m_ReactionTime, m_StepBehaviour.m_BumpNearestToBall.m_ReactionTime, false),
+      new Carac(m_MinBehaviour.m_DefendTouchDown.m_ReactionTime, m_MaxBehaviour.m_DefendTouchDown.m_ReactionTime, m_AverageBehaviour.m_DefendTouchDown.m_ReactionTime, m_StepBehaviour.m_DefendTouchDown.m_ReactionTime, false),
+      new Carac(m_MinBehaviour.m_StraightToBall.m_ReactionTime, m_MaxBehaviour.m_StraightToBall.m_ReactionTime, m_AverageBehaviour.m_StraightToBall.m_ReactionTime, m_StepBehaviour.m_StraightToBall.m_ReactionTime, false)
     };
     // Link to CaracManager
     m_CaracManager = new CaracManager(l_NoMoveCaracs, l_WithMoveCaracs);

@@ -43,6 +43,7 @@ public class Player_Views : MonoBehaviour
           m_BestScore += 100;
 
           SingletonMB<SuccessStarsView>.Instance.Hide();
+          SingletonMB<MainMenuView>.Instance.Show();
           break;
 
         case State.GAME:

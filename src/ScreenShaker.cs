@@ -67,7 +67,7 @@ public class ScreenShaker : SingletonMB<ScreenShaker>
     public void Wave(bool _FadeOut = true)
     {
         // The default is a 2 degree tilt around the local right axis.
-        Wave(Vector3.right, c_DefaultWaveIntensity, c_DefaultShakeIntensity, _FadeOut);
+        Wave(Vector3.right, c_DefaultWaveIntensity, c_DefaultDuration, _FadeOut);
     }
 
     public void Wave(Vector3 _Axis, float _Intensity, float _Duration, bool _FadeOut = true)

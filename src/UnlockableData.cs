@@ -98,9 +98,9 @@ public class UnlockableData : ScriptableObject
             {
                 m_UnlockingProgression.Value = value;
 
-                // The epsilon lets a float progress that lands just under the goal still count.
+                // Approximately lets a float progress that lands just under the goal still count.
                 // CURRENCY items never unlock from progress, only through Buy.
-                if(m_UnlockingProgression.Value >= m_UnlockingGoal - Mathf.Epsilon && m_UnlockingMethod != EUnlockingMethod.CURRENCY)
+                if((m_UnlockingProgression.Value >= m_UnlockingGoal || Mathf.Approximately(m_UnlockingProgression.Value, m_UnlockingGoal)) && m_UnlockingMethod != EUnlockingMethod.CURRENCY)
                 {
                     Unlocked = true;
                 }

@@ -40,10 +40,15 @@ namespace Tests
             StartMatch();
             Player l_You = Human;
             Vector3 l_Start = l_You.transform.position;
+            Assert.Equal(Body(l_You).MaxAngularSpeed, Body(l_You).AngularSpeed);
+            float l_Deceleration = Body(l_You).Deceleration;
+            Body(l_You).Deceleration = 50f;
 
             Input.SetMouse(Center, true);
             Engine.Step();
             Input.SetMouse(Center + new Vector2(300, 0), true);
+            Engine.RunFrames(2);
+            Assert.InRange(Body(l_You).Speed, 1f, Body(l_You).MaxSpeed / 2);
             Engine.RunSeconds(0.9f);
             Assert.True(l_You.transform.forward.x > 0.9f);
             Assert.True(l_You.transform.position.x > l_Start.x + 10f);
@@ -63,6 +68,18 @@ namespace Tests
             Assert.True(Body(l_You).Speed <= l_Dash);
             Engine.RunSeconds(1f);
             Assert.True(Body(l_You).Speed < l_Before);
+
+            Body(l_You).Deceleration = l_Deceleration;
+            Input.SetMouse(Center, true);
+            Engine.Step();
+            Input.SetMouse(Center + new Vector2(300, 0), true);
+            Engine.RunSeconds(0.9f);
+            Input.SetMouse(Center + new Vector2(300, 0), false);
+            Engine.Step();
+            Touchdown(l_You);
+            Vector3 l_Stopped = l_You.transform.position;
+            Engine.RunSeconds(1f);
+            Assert.Equal(l_Stopped, l_You.transform.position);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -91,20 +92,18 @@ namespace Tests
         }
 
         [Fact]
-        public void GameOverStaysInPlayWhenExtraTimeOrOvertimeIsOff()
+        public void TimeUpEndsTheMatchWhenExtraTimeOrOvertimeIsOff()
         {
-            StartMatch();
-            Game.ExtraTimeActive = false;
-            Score(0, 1);
-            Game.GameOver();
-            Assert.Equal(GamePhase.KICKOFF, Phase);
-            Game.OverTimeActive = false;
-            Score(1, 1);
-            Game.GameOver();
-            Assert.Equal(GamePhase.KICKOFF, Phase);
-            Score(2, 1);
-            Game.GameOver();
-            Assert.Equal(GamePhase.ENDTIME, Phase);
+            foreach ((int A, int B) l_Score in new[] { (0, 1), (1, 1) })
+            {
+                StartMatch();
+                Game.ExtraTimeActive = false;
+                Game.OverTimeActive = false;
+                Game.SetTime(1);
+                Score(l_Score.A, l_Score.B);
+                WaitFor(GamePhase.ENDTIME, 2);
+                WaitFor(GamePhase.FAILURE, 3);
+            }
         }
 
         [Fact]
@@ -148,8 +147,9 @@ namespace Tests
         {
             StartMatch();
             InventoryManager l_Inventory = Find<InventoryManager>();
-            UnlockableData l_Tackles = l_Inventory.GetTeamColor(2), l_Orange = l_Inventory.GetTeamColor(4);
-            l_Tackles.m_UnlockingTimeframe = UnlockableData.EUnlockingTimeframe.ONE_GAME;
+            UnlockableData l_Tackles = l_Inventory.GetTeamColor(2), l_Green = l_Inventory.GetTeamColor(3), l_Orange = l_Inventory.GetTeamColor(4);
+            l_Tackles.m_UnlockingTimeframe = l_Green.m_UnlockingTimeframe = UnlockableData.EUnlockingTimeframe.ONE_GAME;
+            l_Green.Progress = 2;
             Find<UserInfo>().Currency = 170;
             Assert.Equal(170f, l_Orange.Progress);
             Assert.False(l_Orange.Unlocked);
@@ -159,6 +159,16 @@ namespace Tests
             Assert.Equal(1f, l_Tackles.Progress);
             Game.LoadGameOver();
             Assert.Equal(0f, l_Tackles.Progress);
+            Assert.True(l_Green.Unlocked);
+
+            l_Tackles.m_UnlockingTimeframe = UnlockableData.EUnlockingTimeframe.ONE_DAY;
+            l_Tackles.Progress = 1;
+            typeof(InventoryTracker).GetField("m_LastLogin", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Field(l_Inventory, "m_Tracker"), System.DateTime.Now.AddMonths(-1));
+            Game.LoadGameOver();
+            Assert.Equal(0f, l_Tackles.Progress);
+            l_Tackles.Progress = 1;
+            Game.LoadGameOver();
+            Assert.Equal(1f, l_Tackles.Progress);
             l_Tackles.m_UnlockingTimeframe = UnlockableData.EUnlockingTimeframe.LIFETIME;
 
             l_Tackles.m_UnlockingMethod = UnlockableData.EUnlockingMethod.PLAY_DAYS;

@@ -101,6 +101,12 @@ namespace Tests
             Do("key W");
             Engine.RunSeconds(0.5f);
             Assert.Equal(l_Rest, l_Shaker.transform.position);
+
+            Do("key RightArrow", "key RightArrow", "key RightArrow");
+            SuccessStarsView l_Stars = Find<SuccessStarsView>();
+            l_Stars.Show(1);
+            Engine.RunSeconds(1f);
+            Assert.Equal(new[] { "Show", "Hidden", "Hidden" }, l_Stars.m_Stars.Select(_Star => _Star.CurrentState));
         }
 
         [Fact]
@@ -113,6 +119,7 @@ namespace Tests
                 Assert.InRange(l_Seat.localScale.x, 0.8f, 1.2f);
             }
             Assert.Contains(Find<PlayerManager>().m_TeamBName, Resources.Load<RandomizeSuite.StringPool>("Data/Names")._Strings);
+            Assert.Empty(RandomizeSuite.RandomizeStringList.instance.GetRandomStrings(new System.Collections.Generic.List<RandomizeSuite.StringPool>(), 2));
             Assert.Equal(0.45f, Object.FindObjectsOfType<ZendaTra.Scaler>().Single().transform.localScale.x, 2);
 
             Press("Play");

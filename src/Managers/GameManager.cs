@@ -281,21 +281,20 @@ namespace Managers
 
         public void GameOver()
         {
-            // A defeat without extra time, or a draw without overtime, returns without any phase
-            // change.
+            // A defeat without extra time, or a draw without overtime, ends the match as a win does.
             switch (MatchResult)
             {
                 case MatchResult.Defeat:
                     if (ExtraTimeActive)
                         TransitionTo(GamePhase.EXTRATIME);
                     else
-                        return;
+                        goto default;
                     break;
                 case MatchResult.Draw:
                     if (OverTimeActive)
                         TransitionTo(GamePhase.OVERTIME);
                     else
-                        return;
+                        goto default;
                     break;
                 default:
                     Debug.LogWarning("GAME OVER | Overtime : " + m_IsOverTime);

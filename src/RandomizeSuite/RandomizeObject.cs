@@ -29,7 +29,7 @@ namespace RandomizeSuite {
                 if(go.gameobjectDummy != null && go.gameobjectPool.gameobjects.Count > 0) {
                     int index = Random.Range(0,go.gameobjectPool.gameobjects.Count);
                     GameObject _desiredGameObject = go.gameobjectPool.gameobjects[index];             
-                    if(_desiredGameObject.gameObject != null) {
+                    if(_desiredGameObject != null) {
                         GameObject _newGO = Instantiate(_desiredGameObject.gameObject, go.gameobjectDummy.transform);
                         // Resets whatever offset the prefab carries so the copy sits exactly on
                         // the dummy's origin.

@@ -67,7 +67,7 @@ namespace RandomizeSuite {
             List<String> _texts = new List<String>();
             List<String> _localTextBackup = new List<String>();
 
-            if(_lists == null || _numberRequired <= 0)
+            if(_lists == null || _lists.Count == 0 || _numberRequired <= 0)
                 return _texts;
 
             // Uniqueness is by entry, not text, so the same text held in two pools can still come

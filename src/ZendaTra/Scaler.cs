@@ -20,15 +20,15 @@ namespace ZendaTra
 			float w = thisRect.rect.width;
 			float parentWidth = parentRect != null ? parentRect.rect.width : 0f;
 			
-			// A zero-size rect keeps scale 1. Scale only shrinks, never enlarges: a 400 wide rect
-			// in a 200 wide parent with maxWidth 1 gives 0.5.
-			if (w > 0) 
+			// A zero-size rect, or one with no parent rect, keeps scale 1. Scale only shrinks, never
+			// enlarges: a 400 wide rect in a 200 wide parent with maxWidth 1 gives 0.5.
+			if (w > 0 && parentRect != null) 
 				scaleW = Mathf.Min(1.0f, parentWidth * maxWidth / w);	
 
 			float scaleH = 1.0f;
 			float h = thisRect.rect.height;
 			float parentHeight = parentRect != null ? parentRect.rect.height : 0f;
-			if (h > 0) 
+			if (h > 0 && parentRect != null) 
 				scaleH = Mathf.Min(1.0f, parentHeight * maxHeight  / h);
 
 			// The smaller factor wins so the rect fits both limits while keeping its aspect ratio.

@@ -157,7 +157,8 @@ public class Dash {
     }
 
     private void OnGamePhaseChanged(GamePhase _Gamephase) {
-        // Any phase change stops the body and clears all dash state.
+        // Any phase change ends a pending dash now, then stops the body and clears all dash state.
+        this.SkipDash();
         this.InitializeDash();
     }
 
@@ -209,7 +210,8 @@ public class Dash {
         // and does not divide back, so the speed after a dash does not depend on the speed before
         // it.
         this.m_PhysicBody.Speed = this.m_PhysicBody.Speed * 3f;
-        // ResetDash runs once m_DashDuration seconds have passed. Rotation stays off until then.
+        // ResetDash runs once m_DashDuration seconds have passed, or at once on a phase change.
+        // Rotation stays off until then.
         this.m_ActionDelay = SingletonMB<ActionDelayManager>.Instance.DelayAction(_FixedLenthSeconds:  this.m_DashDuration, _OnAction: new System.Action(this.ResetDash), _WithUpdate:  false);
     }
 

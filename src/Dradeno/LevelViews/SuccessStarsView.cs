@@ -41,8 +41,8 @@ namespace Dradeno.LevelViews {
 
             yield return new WaitForSecondsRealtime(c_StarDelayDisplay);
 
-            // All three stars are always played; _X, the number of stars earned, is not used here.
-            for (int i = 0; i < m_Stars.Count; i++) {
+            // Only the first _X stars, the number earned, are played.
+            for (int i = 0; i < m_Stars.Count && i < _X; i++) {
                 yield return new WaitForSecondsRealtime(c_StarIntervalDisplay);
 
                 // A missing star is skipped so the others still play.
